@@ -1,0 +1,7 @@
+namespace Saas.Runtime.Session.SerialNo
+{
+    public interface ISerialNoSingle
+    {
+        IMgSerialNoGenerate NoGenerateOfTenant(int tenantId);
+    }
+}

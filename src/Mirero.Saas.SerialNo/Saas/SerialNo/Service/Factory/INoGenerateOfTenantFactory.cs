@@ -1,0 +1,9 @@
+using Saas.Runtime.Session.SerialNo;
+
+namespace Saas.SerialNo.Factory
+{
+    public interface INoGenerateOfTenantFactory
+    {
+        Service.ISerialNoGenerate GetSerialNoGenerate(int tenantId);
+    }
+}
