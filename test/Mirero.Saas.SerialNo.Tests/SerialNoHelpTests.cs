@@ -1,4 +1,5 @@
 using System;
+using Mirero.BillSerialNo;
 using Saas.SerialNo.Help;
 using Saas.SerialNo.Service.Share;
 using Xunit;
@@ -14,7 +15,7 @@ namespace Saas.SerialNo.Tests
         public void Head_and_period_follow_the_rule(SerialNoReRule rule, string head, int period)
         {
             var billDate = new DateTime(2026, 12, 5);
-            var billSerial = new BillSerial { Code = "SO", Rule = rule };
+            var billSerial = new WeltenexBillSerialEntity { Code = "SO", Rule = rule };
 
             Assert.Equal(head, billSerial.HeadFront(billDate));
             Assert.Equal(period, rule.SerialNumber(billDate));
@@ -26,17 +27,6 @@ namespace Saas.SerialNo.Tests
             Assert.Equal("0007", 7.CountToSuffix());
             Assert.Equal("000012", 12.CountToSuffix(6));
             Assert.Equal("12345", 12345.CountToSuffix(4));
-        }
-
-        private class BillSerial : Service.IBillSerial
-        {
-            public string Group { get; set; }
-
-            public string Code { get; set; }
-
-            public SerialNoReRule Rule { get; set; }
-
-            public int Size { get; set; }
         }
     }
 }

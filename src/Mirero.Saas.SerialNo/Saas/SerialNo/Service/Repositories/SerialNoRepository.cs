@@ -1,0 +1,68 @@
+using Abp.Dependency;
+using Abp.Domain.Uow;
+using Dapper;
+using Microsoft.Data.Sqlite;
+using Mirero.BillSerialNo;
+using System.Threading.Tasks;
+
+namespace Saas.SerialNo.Service.Repositories
+{
+    /// <summary>
+    /// 编号仓储(按租户)
+    /// </summary>
+    public class SerialNoRepository : ISerialNoRepository, ITransientDependency
+    {
+        protected readonly IConnectionStringResolver _connectionStringResolver;
+
+        public SerialNoRepository(IConnectionStringResolver connectionStringResolver)
+        {
+            _connectionStringResolver = connectionStringResolver;
+        }
+
+        public virtual async Task<IBillSerial> GetNoGenerateGroupAsync(string billType, int tenantId)
+        {
+            using (var connection = CreateConnection())
+            {
+                return await connection.QueryFirstOrDefaultAsync<WeltenexBillSerialEntity>(
+                    "SELECT Id, BillType, \"Group\", Code, Rule, Size FROM WeltenexBillSerial WHERE TenantId = @tenantId AND BillType = @billType",
+                    new { billType, tenantId });
+            }
+        }
+
+        public virtual async Task<IBillSerialSni> GetSerialNumberAsync(string group, int serialNumber, int tenantId)
+        {
+            using (var connection = CreateConnection())
+            {
+                return await connection.QueryFirstOrDefaultAsync<WeltenexBillSerialSniEntity>(
+                    "SELECT Id, \"Group\", YearMoth, Serial FROM WeltenexBillSerialSni WHERE TenantId = @tenantId AND \"Group\" = @group AND YearMoth = @serialNumber",
+                    new { group, serialNumber, tenantId });
+            }
+        }
+
+        public virtual async Task<IBillSerialSni> InitSerialAsync(IBillSerialSni mgBillSerialEntities, int tenantId)
+        {
+            using (var connection = CreateConnection())
+            {
+                return await connection.QuerySingleAsync<WeltenexBillSerialSniEntity>(
+                    "INSERT INTO WeltenexBillSerialSni (TenantId, \"Group\", YearMoth, Serial) VALUES (@tenantId, @Group, @YearMoth, @Serial);" +
+                    "SELECT Id, \"Group\", YearMoth, Serial FROM WeltenexBillSerialSni WHERE Id = last_insert_rowid()",
+                    new { tenantId, mgBillSerialEntities.Group, mgBillSerialEntities.YearMoth, mgBillSerialEntities.Serial });
+            }
+        }
+
+        public virtual async Task UpNextSerialNumberAsync(int id, int tenantId)
+        {
+            using (var connection = CreateConnection())
+            {
+                await connection.ExecuteAsync(
+                    "UPDATE WeltenexBillSerialSni SET Serial = Serial + 1 WHERE TenantId = @tenantId AND Id = @id",
+                    new { id, tenantId });
+            }
+        }
+
+        protected virtual SqliteConnection CreateConnection()
+        {
+            return new SqliteConnection(_connectionStringResolver.GetNameOrConnectionString(new ConnectionStringResolveArgs()));
+        }
+    }
+}
