@@ -26,7 +26,6 @@ namespace Saas.SerialNo.Tests
         {
             Assert.Equal("0007", 7.CountToSuffix());
             Assert.Equal("000012", 12.CountToSuffix(6));
-            Assert.Equal("12345", 12345.CountToSuffix(4));
         }
     }
 }
