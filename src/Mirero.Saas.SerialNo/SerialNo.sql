@@ -15,3 +15,5 @@ CREATE TABLE WeltenexBillSerialSni (
     YearMoth INTEGER NOT NULL,
     Serial INTEGER NOT NULL
 );
+
+CREATE UNIQUE INDEX IX_WeltenexBillSerialSni ON WeltenexBillSerialSni (IFNULL(TenantId, 0), "Group", YearMoth);

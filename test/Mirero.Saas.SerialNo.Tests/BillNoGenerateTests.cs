@@ -1,4 +1,7 @@
 using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Saas.SerialNo.Service.Share;
 using Xunit;
 
@@ -15,6 +18,21 @@ namespace Saas.SerialNo.Tests
             Assert.Equal("SO2026120001", billNoGenerate.NewSerialNo("SO", new DateTime(2026, 12, 10)));
             Assert.Equal("SO2026120002", billNoGenerate.NewSerialNo("SO", new DateTime(2026, 12, 10)));
             Assert.Equal("SO2027010001", billNoGenerate.NewSerialNo("SO", new DateTime(2027, 1, 5)));
+        }
+
+        [Fact]
+        public void Concurrent_calls_get_different_numbers()
+        {
+            AddRule(null, "SO", SerialNoReRule.月);
+            var billNoGenerate = Resolve<IBillNoGenerate>();
+            var barrier = new Barrier(20);
+            var billNos = Task.WhenAll(Enumerable.Range(0, barrier.ParticipantCount).Select(i => Task.Factory.StartNew(() =>
+            {
+                barrier.SignalAndWait();
+                return billNoGenerate.NewSerialNo("SO", new DateTime(2026, 12, 10));
+            }, TaskCreationOptions.LongRunning))).Result;
+
+            Assert.Equal(billNos.Length, billNos.Distinct().Count());
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Abp.Domain.Uow;
 using Saas.Runtime.Session.SerialNo;
@@ -25,6 +26,24 @@ namespace Saas.SerialNo.Tests
                 Assert.Equal("SO2026120001", serialNoSingle.NoGenerateOfTenant(2).SetSerialNo(NewBill("SO")).BillNo);
                 unitOfWork.Complete();
             }
+        }
+
+        [Fact]
+        public async Task Concurrent_calls_of_a_tenant_get_different_numbers()
+        {
+            AddRule(1, "SO", SerialNoReRule.月);
+
+            var billNos = await Task.WhenAll(Enumerable.Range(0, 20).Select(i => Task.Factory.StartNew(() =>
+            {
+                using (var unitOfWork = Resolve<IUnitOfWorkManager>().Begin())
+                {
+                    var billNo = Resolve<ISerialNoSingle>().NoGenerateOfTenant(1).SetSerialNo(NewBill("SO")).BillNo;
+                    unitOfWork.Complete();
+                    return billNo;
+                }
+            }, TaskCreationOptions.LongRunning)));
+
+            Assert.Equal(billNos.Length, billNos.Distinct().Count());
         }
 
         [Fact]

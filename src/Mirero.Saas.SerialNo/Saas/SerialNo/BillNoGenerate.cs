@@ -36,8 +36,8 @@ namespace Saas.SerialNo
             var serialNo = GainSerialNo(generateRule, serialNumber);
 
 
-            _serialNoDapperRepository.UpNextSerialNo(serialNo);
-            var suffix = (serialNo.Serial + 1).CountToSuffix(generateRule.Size);
+            serialNo.Serial = _serialNoDapperRepository.UpNextSerialNo(serialNo);
+            var suffix = serialNo.Serial.CountToSuffix(generateRule.Size);
 
             return heads + suffix;
         }

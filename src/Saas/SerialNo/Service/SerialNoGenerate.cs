@@ -57,8 +57,7 @@ namespace Saas.SerialNo.Service
         {
             using (_unitOfWorkManager.Current.SetTenantId(TenantId))
             {
-                await _serialNoRepository.UpNextSerialNumberAsync(serialNo.Id, TenantId);
-                serialNo.Serial++;
+                serialNo.Serial = await _serialNoRepository.UpNextSerialNumberAsync(serialNo.Id, TenantId);
             
             }
         }

@@ -19,6 +19,6 @@ namespace Saas.SerialNo.Service.Repositories
    Task<IBillSerial> GetNoGenerateGroupAsync(string billType, int tenantId);
         Task<IBillSerialSni> GetSerialNumberAsync(string group, int serialNumber, int tenantId);
         Task<IBillSerialSni> InitSerialAsync(IBillSerialSni mgBillSerialEntities, int tenantId);
-       Task UpNextSerialNumberAsync(int id, int tenantId);
+       Task<int> UpNextSerialNumberAsync(int id, int tenantId);
     }
 }

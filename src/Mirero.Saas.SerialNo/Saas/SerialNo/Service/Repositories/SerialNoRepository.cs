@@ -44,25 +44,28 @@ namespace Saas.SerialNo.Service.Repositories
             using (var connection = CreateConnection())
             {
                 return await connection.QuerySingleAsync<WeltenexBillSerialSniEntity>(
-                    "INSERT INTO WeltenexBillSerialSni (TenantId, \"Group\", YearMoth, Serial) VALUES (@tenantId, @Group, @YearMoth, @Serial);" +
-                    "SELECT Id, \"Group\", YearMoth, Serial FROM WeltenexBillSerialSni WHERE Id = last_insert_rowid()",
+                    "INSERT OR IGNORE INTO WeltenexBillSerialSni (TenantId, \"Group\", YearMoth, Serial) VALUES (@tenantId, @Group, @YearMoth, @Serial);" +
+                    "SELECT Id, \"Group\", YearMoth, Serial FROM WeltenexBillSerialSni WHERE TenantId = @tenantId AND \"Group\" = @Group AND YearMoth = @YearMoth",
                     new { tenantId, mgBillSerialEntities.Group, mgBillSerialEntities.YearMoth, mgBillSerialEntities.Serial });
             }
         }
 
-        public virtual async Task UpNextSerialNumberAsync(int id, int tenantId)
+        public virtual async Task<int> UpNextSerialNumberAsync(int id, int tenantId)
         {
             using (var connection = CreateConnection())
             {
-                await connection.ExecuteAsync(
-                    "UPDATE WeltenexBillSerialSni SET Serial = Serial + 1 WHERE TenantId = @tenantId AND Id = @id",
+                return await connection.ExecuteScalarAsync<int>(
+                    "UPDATE WeltenexBillSerialSni SET Serial = Serial + 1 WHERE TenantId = @tenantId AND Id = @id RETURNING Serial",
                     new { id, tenantId });
             }
         }
 
         protected virtual SqliteConnection CreateConnection()
         {
-            return new SqliteConnection(_connectionStringResolver.GetNameOrConnectionString(new ConnectionStringResolveArgs()));
+            var connection = new SqliteConnection(_connectionStringResolver.GetNameOrConnectionString(new ConnectionStringResolveArgs()));
+            connection.Open();
+            connection.Execute("PRAGMA busy_timeout = " + connection.DefaultTimeout * 1000);
+            return connection;
         }
     }
 }

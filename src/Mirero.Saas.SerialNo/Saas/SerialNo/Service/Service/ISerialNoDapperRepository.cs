@@ -7,7 +7,7 @@ namespace Saas.SerialNo.Service
         IBillSerial GetSerialNoGroup(string billType);
 
         IBillSerial GetSerialNoGroupByCode(string code);
-        void UpNextSerialNo(IBillSerialSni serialNo);
+        int UpNextSerialNo(IBillSerialSni serialNo);
 
         IBillSerialSni CreateNodeSerialNo(IBillSerialSni serialNoEntity);
     }

@@ -48,12 +48,12 @@ namespace Saas.SerialNo.Service
             }
         }
 
-        public virtual void UpNextSerialNo(IBillSerialSni serialNo)
+        public virtual int UpNextSerialNo(IBillSerialSni serialNo)
         {
             using (var connection = CreateConnection())
             {
-                connection.Execute(
-                    "UPDATE WeltenexBillSerialSni SET Serial = Serial + 1 WHERE TenantId IS NULL AND Id = @Id",
+                return connection.ExecuteScalar<int>(
+                    "UPDATE WeltenexBillSerialSni SET Serial = Serial + 1 WHERE TenantId IS NULL AND Id = @Id RETURNING Serial",
                     new { serialNo.Id });
             }
         }
@@ -63,15 +63,18 @@ namespace Saas.SerialNo.Service
             using (var connection = CreateConnection())
             {
                 return connection.QuerySingle<WeltenexBillSerialSniEntity>(
-                    "INSERT INTO WeltenexBillSerialSni (TenantId, \"Group\", YearMoth, Serial) VALUES (NULL, @Group, @YearMoth, @Serial);" +
-                    "SELECT Id, \"Group\", YearMoth, Serial FROM WeltenexBillSerialSni WHERE Id = last_insert_rowid()",
+                    "INSERT OR IGNORE INTO WeltenexBillSerialSni (TenantId, \"Group\", YearMoth, Serial) VALUES (NULL, @Group, @YearMoth, @Serial);" +
+                    "SELECT Id, \"Group\", YearMoth, Serial FROM WeltenexBillSerialSni WHERE TenantId IS NULL AND \"Group\" = @Group AND YearMoth = @YearMoth",
                     new { serialNoEntity.Group, serialNoEntity.YearMoth, serialNoEntity.Serial });
             }
         }
 
         protected virtual SqliteConnection CreateConnection()
         {
-            return new SqliteConnection(_connectionStringResolver.GetNameOrConnectionString(new ConnectionStringResolveArgs()));
+            var connection = new SqliteConnection(_connectionStringResolver.GetNameOrConnectionString(new ConnectionStringResolveArgs()));
+            connection.Open();
+            connection.Execute("PRAGMA busy_timeout = " + connection.DefaultTimeout * 1000);
+            return connection;
         }
     }
 }
