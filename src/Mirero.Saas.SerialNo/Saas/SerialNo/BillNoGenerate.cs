@@ -56,14 +56,14 @@ namespace Saas.SerialNo
         /// <summary>
         /// 创建编号
         /// </summary>
-        /// <param name="group"></param>
+        /// <param name="generateRule"></param>
         /// <param name="yearMoth"></param>
         /// <returns></returns>
-        protected virtual Service.IBillSerialSni CreateSerialNo(Service.IBillSerial group,int yearMoth)
+        protected virtual Service.IBillSerialSni CreateSerialNo(Service.IBillSerial generateRule,int yearMoth)
         {
             var serialNoEntity = new Mirero.BillSerialNo.WeltenexBillSerialSniEntity()
             {
-                Group = group.Group,
+                Group = generateRule.Group,
                 YearMoth = yearMoth,
                 Serial = 0
             };

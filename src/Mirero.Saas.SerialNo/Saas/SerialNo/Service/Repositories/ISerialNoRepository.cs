@@ -18,7 +18,7 @@ namespace Saas.SerialNo.Service.Repositories
         /// <returns></returns>
    Task<IBillSerial> GetNoGenerateGroupAsync(string billType, int tenantId);
         Task<IBillSerialSni> GetSerialNumberAsync(string group, int serialNumber, int tenantId);
-        Task<IBillSerialSni> InitSerialAsync(IBillSerialSni mgBillSerialEntities, int tenantId);
+        Task<IBillSerialSni> InitSerialAsync(IBillSerialSni serialNoEntity, int tenantId);
        Task<int> UpNextSerialNumberAsync(int id, int tenantId);
     }
 }

@@ -39,14 +39,14 @@ namespace Saas.SerialNo.Service.Repositories
             }
         }
 
-        public virtual async Task<IBillSerialSni> InitSerialAsync(IBillSerialSni mgBillSerialEntities, int tenantId)
+        public virtual async Task<IBillSerialSni> InitSerialAsync(IBillSerialSni serialNoEntity, int tenantId)
         {
             using (var connection = CreateConnection())
             {
                 return await connection.QuerySingleAsync<WeltenexBillSerialSniEntity>(
                     "INSERT OR IGNORE INTO WeltenexBillSerialSni (TenantId, \"Group\", YearMoth, Serial) VALUES (@tenantId, @Group, @YearMoth, @Serial);" +
                     "SELECT Id, \"Group\", YearMoth, Serial FROM WeltenexBillSerialSni WHERE TenantId = @tenantId AND \"Group\" = @Group AND YearMoth = @YearMoth",
-                    new { tenantId, mgBillSerialEntities.Group, mgBillSerialEntities.YearMoth, mgBillSerialEntities.Serial });
+                    new { tenantId, serialNoEntity.Group, serialNoEntity.YearMoth, serialNoEntity.Serial });
             }
         }
 
